@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Input;
 
 namespace GravityGame
 {
-    struct BasicVertex
+    struct BasicVertex : IVertexType
     {
         private Vector3 position;
         private Color color;
@@ -33,9 +33,14 @@ namespace GravityGame
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 12, VertexElementFormat.Color, VertexElementMethod.Default, VertexElementUsage.Color, 0),
-            new VertexElement(0, 16, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Normal, 0),
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(12, VertexElementFormat.Color, VertexElementUsage.Color, 0),
+            new VertexElement(16, VertexElementFormat.Vector3, VertexElementUsage.Normal, 0),
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration
+        {
+            get { return new VertexDeclaration(VertexElements); }
+        }
     }
 }

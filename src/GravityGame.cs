@@ -49,8 +49,7 @@ namespace GravityGame
             float inf = 10000;
 
             base.Initialize();
-            base.GraphicsDevice.VertexDeclaration = new VertexDeclaration(base.GraphicsDevice, BasicVertex.VertexElements);
-            basicEffect = new BasicEffect(base.GraphicsDevice, null);
+            basicEffect = new BasicEffect(base.GraphicsDevice);
             basicEffect.VertexColorEnabled = true;
             basicEffect.EnableDefaultLighting();
             basicEffect.Projection = Matrix.CreatePerspectiveFieldOfView(MathHelper.Pi / 3.6f, 1, 1, 16000);
@@ -189,18 +188,15 @@ namespace GravityGame
 
             basicEffect.World = player.Camera.BoxFrame;
 
-            basicEffect.Begin();
             foreach (EffectPass pass in basicEffect.CurrentTechnique.Passes)
             {
                 foreach (BasicBox box in boxes)
                 {
                     basicEffect.World = Matrix.CreateTranslation(box.Position);
-                    pass.Begin();
+                    pass.Apply();
                     box.Render(base.GraphicsDevice);
-                    pass.End();
                 }
             }
-            basicEffect.End();
         }
 
         public struct GameState

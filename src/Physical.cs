@@ -101,7 +101,7 @@ namespace GravityGame
 
         public void Advance(GameTime gameTime)
         {
-            float deltaT = gameTime.ElapsedRealTime.Milliseconds / 1000.0f;
+            float deltaT = gameTime.ElapsedGameTime.Milliseconds / 1000.0f;
             this.referenceFrame.Translation += this.velocity * deltaT;
             this.velocity += this.netForce * deltaT / this.mass;
             this.netForce = GravityVector;

@@ -6,7 +6,7 @@ namespace GravityGame
     /// <summary>
     /// Describes a vertex with vector3 (position), packed color, vec3 normal vector, and vec2 texture coordinate
     /// </summary>
-    struct TexVertex
+    struct TexVertex : IVertexType
     {
         /// <summary>
         /// Size of the vertex, in bytes
@@ -60,11 +60,19 @@ namespace GravityGame
         /// </summary>
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement( (short) 0, (short) 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, (byte) 0),
-            new VertexElement( (short) 0, (short) (sizeof(float) * 3), VertexElementFormat.Color, VertexElementMethod.Default, VertexElementUsage.Color, (byte) 0),
-            new VertexElement( (short) 0, (short) ((sizeof(float) * 3) + sizeof(uint)), VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Normal, (byte) 0),
-            new VertexElement( (short) 0, (short) ((sizeof(float) * 3) + sizeof(uint) + (sizeof(float) * 3)), VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, (byte) 0)
+            new VertexElement( (short) 0, VertexElementFormat.Vector3, VertexElementUsage.Position, (byte) 0),
+            new VertexElement( (short) (sizeof(float) * 3), VertexElementFormat.Color, VertexElementUsage.Color, (byte) 0),
+            new VertexElement( (short) ((sizeof(float) * 3) + sizeof(uint)), VertexElementFormat.Vector3, VertexElementUsage.Normal, (byte) 0),
+            new VertexElement( (short) ((sizeof(float) * 3) + sizeof(uint) + (sizeof(float) * 3)), VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, (byte) 0)
         };
+
+        /// <summary>
+        /// Gives an XNA graphics device the declaration made from this vertex's elements
+        /// </summary>
+        VertexDeclaration IVertexType.VertexDeclaration
+        {
+            get { return new VertexDeclaration(VertexElements); }
+        }
 
         // Store necessary info, without fancy public data structures
         private Vector3 position;

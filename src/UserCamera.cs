@@ -10,21 +10,21 @@ namespace GravityGame
     {
         private Matrix boxFrame;
         private Matrix playerFrame;
-        private GameState startState;
-        private GameState oldState;
+        private GravityGame.GameState startState;
+        private GravityGame.GameState oldState;
 
         public UserCamera() : base()
         {
             this.boxFrame = Matrix.Identity;
             this.playerFrame = Matrix.Identity;
-            this.startState = new GameState();
-            this.oldState = new GameState();
+            this.startState = new GravityGame.GameState();
+            this.oldState = new GravityGame.GameState();
             this.oldState.ReferenceFrame = this.PlayerFrame;
             this.oldState.GravityNorm = GravityControl.GravityNorm;
             this.startState = this.oldState;
         }
 
-        public void LoadState(GameState state)
+        public void LoadState(GravityGame.GameState state)
         {
             this.PlayerFrame = state.ReferenceFrame;
             GravityControl.GravityNorm = state.GravityNorm;
