@@ -30,7 +30,7 @@ namespace GravityGame
             Vector3 projectParallel = Vector3.Dot(axis, target) / axis.Length() * Vector3.Normalize(axis);
             Vector3 projectPerpendicular, projectPerpendicular2;
             projectPerpendicular = target - projectParallel;
-            projectPerpendicular2 = Vector3.Normalize(Vector3.Cross(axis, projectPerpendicular)) * projectPerpendicular.Length();
+            projectPerpendicular2 = Vector3.Cross(Vector3.Normalize(axis), projectPerpendicular);
 
             return projectPerpendicular * (float)Math.Cos(degrees * Math.PI / 180) +
                    projectPerpendicular2 * (float)Math.Sin(degrees * Math.PI / 180) +

@@ -98,6 +98,17 @@ namespace GravityGame.Tests
         }
 
         [Fact]
+        public void HomeHeldOnAStraightViewKeepsTheFrameANumber()
+        {
+            GravityControl.GravityNorm = Vector3.Up;
+            UserCamera camera = new UserCamera();
+            camera.PlayerFrame = new Matrix(0.9449568f, -1.2246469E-16f, 0.32719526f, 0, -1.1572384E-16f, -1, -4.0069863E-17f, 0, 0.32719526f, 0, -0.9449568f, 0, 0, 7.5f, 3.4f, 1);
+            camera.RespondTo(new KeyboardState(Keys.Home), Frame);
+            camera.RespondTo(MouseAt(400, 240), Frame, MouseAt(400, 240));
+            AssertNear(Vector3.Up, camera.PlayerFrame.Down);
+        }
+
+        [Fact]
         public void F3SavesF2GoesBackAndF1Restarts()
         {
             GravityControl.GravityNorm = Vector3.Left;
