@@ -79,6 +79,7 @@ namespace GravityGame.Tests
         [Fact]
         public void NumberPadTurnsGravity()
         {
+            GravityControl.GravityNorm = Vector3.Down;
             UserCamera camera = new UserCamera();
             foreach (var turn in new[] { (Keys.NumPad0, Vector3.Forward), (Keys.NumPad1, Vector3.Backward), (Keys.NumPad2, Vector3.Left), (Keys.NumPad3, Vector3.Right), (Keys.NumPad4, Vector3.Down), (Keys.NumPad5, Vector3.Up) })
             {
