@@ -62,7 +62,7 @@ namespace GravityGame
             collisionSet.ObjectList.Add(player);
 
             boxes = new List<BasicBox>();
-            firstDoor = new BasicBox(new Vector3(0.5f, 1f, 0.25f),     new Vector3(-0.5f, -1f, 0.75f), Color.Gray);
+            firstDoor = new BasicBox(new Vector3(0.5f, 1f, 0.75f),     new Vector3(-0.5f, -1f, 0.25f), Color.Gray);
             walk1 = new BasicBox(new Vector3(0.5f, -1f, 4.25f),      new Vector3(-0.5f, -1.5f, 0.25f), Color.Blue);
             walk2 = new BasicBox(new Vector3(-0.5f, -1f, 4.25f),     new Vector3(-3.5f, -1.5f, 3.25f), Color.Blue);
             walk3 = new BasicBox(new Vector3(6.5f, 9f, 4.25f),   new Vector3(-3.5f, 8.5f, 3.25f), Color.Green);
@@ -70,9 +70,9 @@ namespace GravityGame
             walk27 = new BasicBox(new Vector3(6.5f, 6.75f, 15.75f), new Vector3(5.5f, 6.25f, 14.75f), Color.Green);
             walk5 = new BasicBox(new Vector3(9.5f, 6.25f, 7f), new Vector3(5.5f, 5.25f, 6.5f), Color.Yellow);
             walk6 = new BasicBox(new Vector3(14.5f, 6.25f, 8f), new Vector3(14f, 5.25f, 2f), Color.Red);
-            walk7 = new BasicBox(new Vector3(17f, 12f, 1f), new Vector3(10f, 11.5f, 2f), Color.Green);
+            walk7 = new BasicBox(new Vector3(17f, 12f, 2f), new Vector3(10f, 11.5f, 1f), Color.Green);
             walk8 = new BasicBox(new Vector3(19f, 12f, 14f), new Vector3(10f, 11f, 13.5f), Color.Magenta);
-            walk9 = new BasicBox(new Vector3(25f, 12f, -2f), new Vector3(18f, 11f, -1.5f), Color.Yellow);
+            walk9 = new BasicBox(new Vector3(25f, 12f, -1.5f), new Vector3(18f, 11f, -2f), Color.Yellow);
             walk10 = new BasicBox(new Vector3(29f, 12f, 9f), new Vector3(28.5f, 11f, -9f), Color.Red);
             walk14 = new BasicBox(new Vector3(26.5f, 12f, 12f), new Vector3(26f, 11f, 8f), Color.Cyan);
             walk16 = new BasicBox(new Vector3(28.5f, 12f, 40.5f), new Vector3(20.5f, 11f, 40f), Color.Magenta);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Xunit;
@@ -21,6 +22,9 @@ namespace GravityGame.Tests
                 Color[] pixels = new Color[game.GraphicsDevice.PresentationParameters.BackBufferWidth * game.GraphicsDevice.PresentationParameters.BackBufferHeight];
                 game.GraphicsDevice.GetBackBufferData(pixels);
                 Assert.DoesNotContain(Color.CornflowerBlue, pixels);
+
+                CollisionSet collisionSet = (CollisionSet)typeof(GravityGame).GetField("collisionSet", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
+                Assert.All(collisionSet.ObjectList, thing => Assert.Equal(ContainmentType.Contains, thing.CollisionZone.Contains(thing.Position)));
             }
         }
     }
