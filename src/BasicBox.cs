@@ -109,11 +109,7 @@ namespace GravityGame
         public Vector3 FindOverlapWith(ICollidable thing)
         {
             BoundingBox me = this.CollisionZone;
-            me.Max = me.Max + this.Position;
-            me.Min = me.Min + this.Position;
             BoundingBox other = thing.CollisionZone;
-            other.Max = other.Max + thing.Position;
-            other.Min = other.Min + thing.Position;
             Vector3 overlap = Vector3.Zero;
 
             float myD, otherD;

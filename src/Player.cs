@@ -71,12 +71,8 @@ namespace GravityGame
         {
             // Get bounding boxes for self and thing
             BoundingBox playerHitbox = CollisionZone;
-            playerHitbox.Max += Position;
-            playerHitbox.Min += Position;
 
             BoundingBox objectBounds = thing.CollisionZone;
-            objectBounds.Max += thing.Position;
-            objectBounds.Min += thing.Position;
 
             // Get playing field and seek out boundary
             //    CHECK FIRST DELTA FROM THIS'S POSITION
@@ -153,13 +149,9 @@ namespace GravityGame
         {
             // Player bounds
             BoundingBox playerHitbox = CollisionZone;
-            playerHitbox.Max += Position;
-            playerHitbox.Min += Position;
 
             // Object bounds
             BoundingBox objectBounds = thing.CollisionZone;
-            objectBounds.Max += thing.Position;
-            objectBounds.Min += thing.Position;
 
             Vector3 probableDirection = -1f * direction;
 

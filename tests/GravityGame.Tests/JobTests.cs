@@ -44,6 +44,13 @@ namespace GravityGame.Tests
             GravityControl.GravityNorm = Vector3.Up;
             BasicBox green = new BasicBox(new Vector3(1, 1.3f, 1), new Vector3(-1, 0.8f, -1), Color.Green);
             Assert.Equal(green.CollisionZone.Min.Y, FallOnto(green).CollisionZone.Max.Y, 4);
+
+            Player player = new Player();
+            player.Position = new Vector3(10, 0.5f, 0);
+            BasicBox floor = new BasicBox(new Vector3(12, 0, 1), new Vector3(8, -1, -1), Color.Blue);
+            Assert.Equal(0.5f, player.FindOverlapWith(floor).Y, 4);
+            Assert.Equal(0.5f, floor.FindOverlapWith(player).Y, 4);
+            Assert.Equal(Vector3.Up, floor.FindCollidingSurface(player, new Vector3(0.05f, -0.1f, 0)));
         }
 
         [Fact]
