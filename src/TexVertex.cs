@@ -60,10 +60,10 @@ namespace GravityGame
         /// </summary>
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement( (short) 0, VertexElementFormat.Vector3, VertexElementUsage.Position, (byte) 0),
-            new VertexElement( (short) (sizeof(float) * 3), VertexElementFormat.Color, VertexElementUsage.Color, (byte) 0),
-            new VertexElement( (short) ((sizeof(float) * 3) + sizeof(uint)), VertexElementFormat.Vector3, VertexElementUsage.Normal, (byte) 0),
-            new VertexElement( (short) ((sizeof(float) * 3) + sizeof(uint) + (sizeof(float) * 3)), VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, (byte) 0)
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(sizeof(float) * 3, VertexElementFormat.Color, VertexElementUsage.Color, 0),
+            new VertexElement((sizeof(float) * 3) + sizeof(uint), VertexElementFormat.Vector3, VertexElementUsage.Normal, 0),
+            new VertexElement((sizeof(float) * 3) + sizeof(uint) + (sizeof(float) * 3), VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0)
         };
 
         /// <summary>
