@@ -163,8 +163,7 @@ namespace GravityGame
 
         public void ResolveCollisionWith(ICollidable thing)
         {
-            bool boink = thing is Player;
-            if (boink)
+            if (thing is Player)
             {
                 thing.ResolveCollisionWith(this);
             }
