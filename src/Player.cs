@@ -82,29 +82,29 @@ namespace GravityGame
             Vector3 outVec = Vector3.Zero;
             float delta1, delta2;
 
-            Vector3 lowerLeft1 = Position;
-            Vector3 lowerLeft2 = thing.Position;
+            Vector3 playerPosition = Position;
+            Vector3 thingPosition = thing.Position;
 
-            delta1 = playerHitbox.Max.X - lowerLeft1.X;
-            delta2 = objectBounds.Max.X - lowerLeft2.X;
-            if (lowerLeft2.X - lowerLeft1.X > 0)
-                outVec.X = (lowerLeft1.X + delta1) - (lowerLeft2.X - delta2);
+            delta1 = playerHitbox.Max.X - playerPosition.X;
+            delta2 = objectBounds.Max.X - thingPosition.X;
+            if (thingPosition.X - playerPosition.X > 0)
+                outVec.X = (playerPosition.X + delta1) - (thingPosition.X - delta2);
             else
-                outVec.X = (lowerLeft2.X + delta2) - (lowerLeft1.X - delta1);
+                outVec.X = (thingPosition.X + delta2) - (playerPosition.X - delta1);
 
-            delta1 = playerHitbox.Max.Y - lowerLeft1.Y;
-            delta2 = objectBounds.Max.Y - lowerLeft2.Y;
-            if (lowerLeft2.Y - lowerLeft1.Y > 0)
-                outVec.Y = (lowerLeft1.Y + delta1) - (lowerLeft2.Y - delta2);
+            delta1 = playerHitbox.Max.Y - playerPosition.Y;
+            delta2 = objectBounds.Max.Y - thingPosition.Y;
+            if (thingPosition.Y - playerPosition.Y > 0)
+                outVec.Y = (playerPosition.Y + delta1) - (thingPosition.Y - delta2);
             else
-                outVec.Y = (lowerLeft2.Y + delta2) - (lowerLeft1.Y - delta1);
+                outVec.Y = (thingPosition.Y + delta2) - (playerPosition.Y - delta1);
 
-            delta1 = playerHitbox.Max.Z - lowerLeft1.Z;
-            delta2 = objectBounds.Max.Z - lowerLeft2.Z;
-            if (lowerLeft2.Z - lowerLeft1.Z > 0)
-                outVec.Z = (lowerLeft1.Z + delta1) - (lowerLeft2.Z - delta2);
+            delta1 = playerHitbox.Max.Z - playerPosition.Z;
+            delta2 = objectBounds.Max.Z - thingPosition.Z;
+            if (thingPosition.Z - playerPosition.Z > 0)
+                outVec.Z = (playerPosition.Z + delta1) - (thingPosition.Z - delta2);
             else
-                outVec.Z = (lowerLeft2.Z + delta2) - (lowerLeft1.Z - delta1);
+                outVec.Z = (thingPosition.Z + delta2) - (playerPosition.Z - delta1);
 
             return outVec;
         }
