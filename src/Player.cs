@@ -117,22 +117,22 @@ namespace GravityGame
         {
             if (thing is BasicBox)
             {
-                BasicBox orgThing = (BasicBox)thing;
+                BasicBox box = (BasicBox)thing;
                 Vector3 outVector = Vector3.Zero;
                 Vector3 gravity = GravityControl.GravityNorm;
 
                 // Colorful maze
-                if (gravity == Vector3.Down && orgThing.Color == Color.Blue)
+                if (gravity == Vector3.Down && box.Color == Color.Blue)
                     outVector.Y = thing.CollisionZone.Max.Y - CollisionZone.Min.Y;
-                else if (gravity == Vector3.Up && orgThing.Color == Color.Green)
+                else if (gravity == Vector3.Up && box.Color == Color.Green)
                     outVector.Y = thing.CollisionZone.Min.Y - CollisionZone.Max.Y;
-                else if (gravity == Vector3.Left && orgThing.Color == Color.Cyan)
+                else if (gravity == Vector3.Left && box.Color == Color.Cyan)
                     outVector.X = thing.CollisionZone.Max.X - CollisionZone.Min.X;
-                else if (gravity == Vector3.Right && orgThing.Color == Color.Red)
+                else if (gravity == Vector3.Right && box.Color == Color.Red)
                     outVector.X = thing.CollisionZone.Min.X - CollisionZone.Max.X;
-                else if (gravity == Vector3.Forward && orgThing.Color == Color.Yellow)
+                else if (gravity == Vector3.Forward && box.Color == Color.Yellow)
                     outVector.Z = thing.CollisionZone.Max.Z - CollisionZone.Min.Z;
-                else if (gravity == Vector3.Backward && orgThing.Color == Color.Magenta)
+                else if (gravity == Vector3.Backward && box.Color == Color.Magenta)
                     outVector.Z = thing.CollisionZone.Min.Z - CollisionZone.Max.Z;
 
                 Position += outVector;
