@@ -289,11 +289,11 @@ namespace GravityGame
                     for (int k = 0; k < 2; k++)
                     {
                         // Add a corner vertex
-                        BasicVertex randVertex = new BasicVertex();
-                        randVertex.Position = new Vector3(x, y, z);
-                        randVertex.Color = Color.Purple;
-                        randVertex.Normal = randVertex.Position;
-                        vertices[counter++] = randVertex;
+                        BasicVertex vertex = new BasicVertex();
+                        vertex.Position = new Vector3(x, y, z);
+                        vertex.Color = Color.Purple;
+                        vertex.Normal = vertex.Position;
+                        vertices[counter++] = vertex;
                         x *= -1;
                     }
                     y *= -1;
