@@ -21,7 +21,7 @@ namespace GravityGame
         CollisionSet collisionSet;
         BasicBox firstDoor, walk1, walk2, walk3, walk4, walk5, walk6, walk7, walk8, walk9, walk10,walk14,walk16,walk17,walk18,walk19,walk20,lockedDoor2,walk22,walk23,walk24,exitDoor,walk26,walk27,walk28;
         int width, height;
-        MouseState tmouse;
+        MouseState lastMouse;
 
 
         public GravityGame()
@@ -41,7 +41,7 @@ namespace GravityGame
             // Lock to middle
             Viewport port = graphics.GraphicsDevice.Viewport;
             Mouse.SetPosition(port.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);
-            tmouse = Mouse.GetState();
+            lastMouse = Mouse.GetState();
             width = graphics.GraphicsDevice.Viewport.Width / 2;
             height = graphics.GraphicsDevice.Viewport.Height / 2;
 
@@ -171,10 +171,10 @@ namespace GravityGame
             base.Draw(gameTime);
             
             player.Camera.RespondTo(GamePad.GetState(PlayerIndex.One), gameTime);
-            player.Camera.RespondTo(Mouse.GetState(), gameTime, tmouse);
+            player.Camera.RespondTo(Mouse.GetState(), gameTime, lastMouse);
             Viewport port = graphics.GraphicsDevice.Viewport;
             Mouse.SetPosition(port.Width / 2, graphics.GraphicsDevice.Viewport.Height / 2);
-            tmouse = Mouse.GetState();
+            lastMouse = Mouse.GetState();
             player.Camera.RespondTo(Keyboard.GetState(PlayerIndex.One), gameTime);
 
             player.Update(gameTime);

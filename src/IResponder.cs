@@ -12,7 +12,7 @@ namespace GravityGame
         /// Decribes how the interactable object responds to the mouse's input
         /// </summary>
         /// <param name="time">Describes the time that's passed</param>
-        void RespondTo(MouseState state, GameTime time, MouseState tmouse);
+        void RespondTo(MouseState state, GameTime time, MouseState lastMouse);
 
         /// <summary>
         /// Describes how the interactable object responds to the keyboard's input

@@ -65,13 +65,13 @@ namespace GravityGame
             this.playerFrame = MatrixHelper.Rotate(this.playerFrame, axis, angle * 180 / (float)Math.PI);
         }
 
-        public void RespondTo(MouseState state, GameTime time, MouseState tmouse)
+        public void RespondTo(MouseState state, GameTime time, MouseState lastMouse)
         {
             float deltaX, deltaY;
             float timeDelta = (float)time.ElapsedGameTime.TotalSeconds;
 
-            deltaX = state.X - tmouse.X;
-            deltaY = state.Y - tmouse.Y;
+            deltaX = state.X - lastMouse.X;
+            deltaY = state.Y - lastMouse.Y;
             float xAngle = 0;
             float yAngle = 0;
 
