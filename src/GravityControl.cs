@@ -4,7 +4,7 @@ using Microsoft.Xna.Framework;
 namespace GravityGame
 {
     /// <summary>
-    /// A praxis class containing knowledge of the force constant of gravity in the game, and how to manipulate it
+    /// A static class containing knowledge of the force constant of gravity in the game, and how to manipulate it
     /// </summary>
     static class GravityControl
     {
